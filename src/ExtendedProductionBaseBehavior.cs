@@ -1,9 +1,7 @@
-using Helpers;
 using System;
 using System.Linq;
 using TaleWorlds.CampaignSystem;
 using TaleWorlds.Core;
-using TaleWorlds.Core.ViewModelCollection;
 using TaleWorlds.ObjectSystem;
 
 namespace ExtendedProduction

@@ -1,6 +1,5 @@
 using TaleWorlds.CampaignSystem;
 using TaleWorlds.Core;
-using TaleWorlds.Localization;
 using TaleWorlds.MountAndBlade;
 
 namespace ExtendedProduction
